@@ -52,6 +52,17 @@ public class PluginTests
     }
 
     [Fact]
+    public void WordsComeInPlayersLanguageWithEnglishFallback()
+    {
+        PlayerPrefs.SetString("language", "German");
+        Localization.instance.SetupLanguage("German");
+        Assert.Equal("Du blickst nun zu den Opfersteinen", Localization.instance.Localize("$Heimvisir_Message"));
+        PlayerPrefs.SetString("language", "French");
+        Localization.instance.SetupLanguage("French");
+        Assert.Equal("You now face the Sacrificial Stones", Localization.instance.Localize("$Heimvisir_Message"));
+    }
+
+    [Fact]
     public void HoverTextGainsHintOnlyInNoMapWorlds()
     {
         var stone = new Vegvisir { m_name = "Waystone" };
@@ -59,7 +70,7 @@ public class PluginTests
         string own = stone.GetHoverText();
         Assert.Equal("Waystone\n[<color=yellow><b>E</b></color>] Use", own);
         Game.m_noMap = true;
-        Assert.Equal(own + "\n[<color=yellow><b>Left Shift + E</b></color>] $Heimvisir_Sacrificial_Stones", stone.GetHoverText());
+        Assert.Equal(own + "\n[<color=yellow><b>Left Shift + E</b></color>] Face the Sacrificial Stones", stone.GetHoverText());
         Assert.Equal("", new Vegvisir().GetHoverText());
     }
 
@@ -82,7 +93,7 @@ public class PluginTests
         var (stone, player) = World(new Vector3(-500, 0, 0), new Vector3(0, 9, 30));
         Assert.True(stone.Interact(player, false, true));
         Assert.Equal(new Vector3(1, 0, 0), player.m_lookDir);
-        Assert.Equal("$Heimvisir_Message", player.m_lastMessage);
+        Assert.Equal("You now face the Sacrificial Stones", player.m_lastMessage);
     }
 
     [Fact]
