@@ -87,8 +87,10 @@ public class ZoneSystem
         float best = float.MaxValue;
         foreach (var location in m_locationInstances)
         {
+            if (location.m_name != name)
+                continue;
             float distance = (location.m_position - point).magnitude;
-            if (location.m_name == name && distance < best)
+            if (distance < best)
             {
                 best = distance;
                 closest = location;

@@ -16,7 +16,14 @@ namespace UnityEngine
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
         // A zero vector stays zero.
-        public Vector3 normalized => magnitude > 0f ? new Vector3(x / magnitude, y / magnitude, z / magnitude) : default;
+        public Vector3 normalized
+        {
+            get
+            {
+                float length = magnitude;
+                return length > 0f ? new Vector3(x / length, y / length, z / length) : default;
+            }
+        }
 
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
