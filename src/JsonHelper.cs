@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using BepInEx;
-using BepInEx.Configuration;
 
 namespace Heimvisir
 {
