@@ -30,11 +30,11 @@ namespace Heimvisir
 
             // versuche Zielressource, sonst Fallback
             string toLoad = null;
-            if (System.Array.Exists(allResources, r => r.Equals(targetResource, StringComparison.OrdinalIgnoreCase)))
+            if (Array.Exists(allResources, r => r.Equals(targetResource, StringComparison.OrdinalIgnoreCase)))
             {
                 toLoad = targetResource;
             }
-            else if (System.Array.Exists(allResources, r => r.Equals(fallbackResource, StringComparison.OrdinalIgnoreCase)))
+            else if (Array.Exists(allResources, r => r.Equals(fallbackResource, StringComparison.OrdinalIgnoreCase)))
             {
                 UnityEngine.Debug.LogWarning($"[Heimvisir] Language '{lang}' not found. Use Fallback (English).");
                 toLoad = fallbackResource;

@@ -22,7 +22,7 @@ namespace Heimvisir
 
             string toAppend = Localization.instance.Localize("\n[<color=yellow><b>" + strKeyAltPlace + " + " + strKeyUse + "</b></color>] $Heimvisir_Sacrificial_Stones");
 
-            __result = __result + $"{toAppend}";
+            __result += toAppend;
 
         }
     }
