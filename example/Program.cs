@@ -7,8 +7,9 @@ using UnityEngine;
 var mod = new HeimvisirMod();
 typeof(HeimvisirMod).GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(mod, null);
 
-PlayerPrefs.SetString("language", args.Length > 0 ? args[0] : "English");
-Localization.instance.SetupLanguage(PlayerPrefs.GetString("language", "English"));
+string language = args.Length > 0 ? args[0] : "English";
+PlayerPrefs.SetString("language", language);
+Localization.instance.SetupLanguage(language);
 
 Game.m_noMap = !(args.Length > 1 && args[1] == "map");
 ZoneSystem.instance.m_locationInstances.Add(new ZoneSystem.LocationInstance { m_name = "StartTemple", m_position = new Vector3(100, 5, 0) });
